@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class DialogueInfo
+{
+    public int dialogueID;  
+    public string dialogue;
+}
