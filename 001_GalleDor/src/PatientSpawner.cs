@@ -193,7 +193,7 @@ public class PatientSpawner : MonoBehaviour
                 disease.healGold = theDisease.healGold;
                 disease.healExp = theDisease.healExp;
                 disease.curseGold = theDisease.curseGold;
-                disease.curseExp = theDisease.curseGold;
+                disease.curseExp = theDisease.curseExp;
                 disease.failExp = theDisease.failExp;
 
                 disease.healX[0] = theDisease.xHeal_Down;

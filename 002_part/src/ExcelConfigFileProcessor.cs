@@ -196,20 +196,20 @@ public class ExcelConfigFileProcessor : MonoBehaviour
                                 info.patientId = excelReader.GetInt16(0);
                                 switch (excelReader.GetInt16(1))
                                 {
-                                    case (int)Patient.PatientStatus.FINISH:
-                                        info.patientStatus = Patient.PatientStatus.FINISH;
+                                    case (int)Patient.PatientStatus.TotallyCured:
+                                        info.patientStatus = Patient.PatientStatus.TotallyCured;
                                         break;
-                                    case (int)Patient.PatientStatus.INTRO:
-                                        info.patientStatus = Patient.PatientStatus.INTRO;
+                                    case (int)Patient.PatientStatus.FeelBetter:
+                                        info.patientStatus = Patient.PatientStatus.FeelBetter;
                                         break;
-                                    case (int)Patient.PatientStatus.OUTRO:
-                                        info.patientStatus = Patient.PatientStatus.OUTRO;
+                                    case (int)Patient.PatientStatus.Uncomfortable:
+                                        info.patientStatus = Patient.PatientStatus.Uncomfortable;
                                         break;
-                                    case (int)Patient.PatientStatus.REQUEST:
-                                        info.patientStatus = Patient.PatientStatus.REQUEST;
+                                    case (int)Patient.PatientStatus.FeelBad:
+                                        info.patientStatus = Patient.PatientStatus.FeelBad;
                                         break;
-                                    case (int)Patient.PatientStatus.WALK_IN:
-                                        info.patientStatus = Patient.PatientStatus.WALK_IN;
+                                    case (int)Patient.PatientStatus.Die:
+                                        info.patientStatus = Patient.PatientStatus.Die;
                                         break;
                                 }
                                 info.patientName = excelReader.GetString(2);
