@@ -202,6 +202,9 @@ public class GameTests
         Assert.Equal("Day 2", Play.Text("Day"));
         Assert.Equal("0", Play.Text("Gold"));
         Assert.Equal(ConfigFileManager.instance.GetDialogueInfo(Patient.instance.dialogueStartId).dialogue, Play.Text("PatientSays"));
+        Host.Wait(3.5f);
+        Play.Click("Skip");
+        Assert.NotNull(Host.Find("Tool1"));
     }
 
     [Fact]
