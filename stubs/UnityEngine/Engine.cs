@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public const float FixedStep = 0.02f;
+        const float FixedStep = 0.02f;
 
         class Routine
         {
@@ -237,20 +237,20 @@ namespace UnityEngine
         public static void Press(GameObject target)
         {
             foreach (EventTrigger trigger in Handlers<EventTrigger>(target))
-                trigger.OnSelect(new BaseEventData());
+                Run(() => { trigger.OnSelect(new BaseEventData()); return null; });
         }
 
         public static void Release(GameObject target)
         {
             foreach (EventTrigger trigger in Handlers<EventTrigger>(target))
-                trigger.OnPointerUp(new PointerEventData());
+                Run(() => { trigger.OnPointerUp(new PointerEventData()); return null; });
         }
 
         public static void Click(GameObject target)
         {
             foreach (Button button in Handlers<Button>(target))
                 if (button.onClick != null)
-                    button.onClick();
+                    Run(() => { button.onClick(); return null; });
         }
 
         /// <summary>
