@@ -132,5 +132,7 @@ public class EditorTests
         Assert.Null(IniFileReader.ReadContent(IniFileReader.ConfigDataType.EntityConfig, "Unit", "mana"));
         Assert.Null(IniFileReader.ReadContent(IniFileReader.ConfigDataType.EntityConfig, "Ghost", "hp"));
         Assert.Null(IniFileReader.ReadContent(IniFileReader.ConfigDataType.PieceConfig, "Unit", "hp"));
+        File.WriteAllText(file.Replace("Entity", "Piece"), "[Unit]\r\nmaxhp=50\r\nhp=10\r\n");
+        Assert.Equal("10", IniFileReader.ReadContent(IniFileReader.ConfigDataType.PieceConfig, "Unit", "hp"));
     }
 }

@@ -139,7 +139,7 @@ public class GameTests
         Host.Pointer("Dust", true, false);
         Host.Wait(0.5f);
         Assert.Equal(x, magic.currentX);
-        Assert.Contains(Engine.Objects, o => o.name == "Particle(Clone)");
+        Assert.InRange(Engine.Objects.Count(o => o.name == "Particle(Clone)"), 3, 4);
         Host.Pointer("Dust", false, true);
         Host.Wait(3.1f);
         Assert.DoesNotContain(Engine.Objects, o => o.name == "Particle(Clone)");
@@ -179,6 +179,11 @@ public class GameTests
         Host.Wait(3.6f);
         Assert.Equal("2", Play.Text("RemainPatients"));
         Assert.NotEqual(id, Patient.instance.patientId);
+        Play.Click("Skip");
+        Play.Click("Tool1");
+        Play.Click("Tool2");
+        Play.Click("Skip");
+        Assert.Equal(MagicManager.MagicStatus.Failed, MagicManager.instance.currentMagicStatus);
     }
 
     [Fact]

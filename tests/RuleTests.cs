@@ -49,6 +49,12 @@ public class RuleTests
         Spawn();
         Assert.Equal(Patient.PatientStatus.Uncomfortable, Patient.instance.currentStatus);
         Assert.Equal(3, Disease.instance.patientStatus);
+
+        GameStatusManager.instance.patientStatus[3].appearDay = 1;
+        Spawn();
+        Host.Wait(0.1f);
+        Assert.Null(Host.Find("Day(Clone)"));
+        Assert.NotNull(Host.Find("Night(Clone)"));
     }
 
     [Theory]
@@ -73,6 +79,18 @@ public class RuleTests
         Assert.Equal(healed, magic.healedLabel.gameObject.activeSelf);
         Assert.Equal(cursed, magic.cursedLabel.gameObject.activeSelf);
         Assert.Equal(result, magic.currentMagicStatus);
+    }
+
+    [Fact]
+    public void ADiseaseWithoutCurseRangesHealsInItsHealRange()
+    {
+        StartDay();
+        Disease d = Disease.instance;
+        d.healX = new[] { 40, 60 };
+        d.healY = d.healZ = d.curseX = d.curseY = d.curseZ = new[] { -1, -1 };
+        MagicManager.instance.currentX = 50;
+        MagicManager.instance.HealCurseChecking();
+        Assert.Equal(MagicManager.MagicStatus.Healded, MagicManager.instance.currentMagicStatus);
     }
 
     [Fact]

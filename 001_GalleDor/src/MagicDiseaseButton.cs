@@ -24,10 +24,10 @@ public class MagicDiseaseButton : MonoBehaviour {
     {
         //展示提示
         MagicManager.instance.DisplayHint(diseaseInfo);
-        //button颜色改变
-        buttonImage.color = selectColor;
         // Release runs before this button is stored, so it acts on the previous selection.
         MagicManager.instance.ReleseSelectedDiseaseButton();
+        //button颜色改变
+        buttonImage.color = selectColor;
         MagicManager.instance.selectedDiseasebutton = this;
     }
 }

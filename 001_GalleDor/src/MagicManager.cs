@@ -78,6 +78,7 @@ public class MagicManager : MonoBehaviour {
     public void Init () {
         magicUI.SetActive(true);
         duringMagicPeriod = true;
+        SwitchMagicStatus(MagicStatus.Failed);
 
         ReleseSelectedDiseaseButton();
 
@@ -204,6 +205,7 @@ public class MagicManager : MonoBehaviour {
     }
 
     public void OnPhaseQuit() {
+        Release(occupiedButton);
         duringMagicPeriod = false;
         magicUI.SetActive(false);
     }
@@ -299,13 +301,13 @@ public class MagicManager : MonoBehaviour {
             PerformReflection(MagicStatus.Cursed);
         }
 
-        // Status needs every axis in range; Cursed is set last and overrides Healded when both
-        // hold.
+        // Status needs every axis in range, and Cursed at least one defined curse axis; Cursed is
+        // set last and overrides Healded when both hold.
         SwitchMagicStatus(MagicStatus.Failed);
         if (healX == true && healY == true && healZ == true) {
             SwitchMagicStatus(MagicStatus.Healded);
         }
-        if (curseX == true && curseY == true && curseZ == true) {
+        if ((curseXExist || curseYExist || curseZExist) && curseX == true && curseY == true && curseZ == true) {
             SwitchMagicStatus(MagicStatus.Cursed);
         }
     }
@@ -403,6 +405,7 @@ public class MagicManager : MonoBehaviour {
     /// ResultManager to read.
     /// </summary>
     public void OnFinishButtonPressed() {
+        Release(occupiedButton);
         duringMagicPeriod = false;
         StartCoroutine(FinishProcess());
     }

@@ -75,6 +75,9 @@ public class PatientSpawner : MonoBehaviour
             if (candidatePatientIdList.Count == 0)
             {
                 print("no available patient anymore!!!!");
+                GameStatusManager.instance.remainPatientToday = 0;
+                ResultManager.instance.OnPhaseQuit();
+                return;
             }
 
              

@@ -168,7 +168,7 @@ public class ExcelConfigFileProcessor : MonoBehaviour
                 break;
         }
 
-        FileStream stream = File.Open(configFileName, FileMode.Open, FileAccess.Read);
+        using FileStream stream = File.Open(configFileName, FileMode.Open, FileAccess.Read);
 
         // Reading from excel
         Excel.IExcelDataReader excelReader = Excel.ExcelReaderFactory.CreateOpenXmlReader(stream);
@@ -322,6 +322,7 @@ public class ExcelConfigFileProcessor : MonoBehaviour
 
         if (bNewAssetNeeded)
             AssetDatabase.CreateAsset(configAsset, configAsseAsset);
+        EditorUtility.SetDirty(configAsset);
 
         AssetDatabase.SaveAssets();
     }

@@ -38,7 +38,7 @@ public class IniFileReader
         file = load as TextAsset;
         string allText = file.text;
         string sectionHead = "[" + section + "]";
-        string keyHead = key + "=";
+        string keyHead = "\n" + key + "=";
         int sectionIndex = allText.IndexOf(sectionHead);
         int nextSectionIndex = allText.IndexOf('[', sectionIndex + sectionHead.Length);
 
@@ -64,6 +64,6 @@ public class IniFileReader
             lastReadString = allText.Substring(keyIndex + keyHead.Length, (lineEndIndex - keyIndex - keyHead.Length));
         }
 
-        return lastReadString;
+        return lastReadString.TrimEnd('\r');
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity editor (not the editor): the asset database and menu items that the
+// Stand-in for the Unity editor (not the editor): the asset database, SetDirty and menu items that the
 // project's editor tools call. Asset paths are relative to the project root (Application.dataPath's parent).
 using System;
 using System.Collections.Generic;
@@ -21,6 +21,7 @@ namespace UnityEditor
     public static class AssetDatabase
     {
         static readonly Dictionary<string, UnityEngine.Object> assets = new Dictionary<string, UnityEngine.Object>();
+        internal static readonly HashSet<UnityEngine.Object> dirty = new HashSet<UnityEngine.Object>();
 
         static string FullPath(string path)
         {
@@ -43,13 +44,23 @@ namespace UnityEditor
         public static void CreateAsset(UnityEngine.Object asset, string path)
         {
             assets[FullPath(path)] = asset;
+            dirty.Add(asset);
         }
 
-        /// <summary>Writes every loaded or created asset to its file.</summary>
+        /// <summary>Writes every created asset, and every loaded one marked dirty since, to its file.</summary>
         public static void SaveAssets()
         {
             foreach (KeyValuePair<string, UnityEngine.Object> asset in assets)
-                AssetFile.Write(asset.Value, asset.Key);
+                if (dirty.Remove(asset.Value))
+                    AssetFile.Write(asset.Value, asset.Key);
+        }
+    }
+
+    public static class EditorUtility
+    {
+        public static void SetDirty(UnityEngine.Object target)
+        {
+            AssetDatabase.dirty.Add(target);
         }
     }
 
