@@ -307,7 +307,7 @@ public class MagicManager : MonoBehaviour {
         if (healX == true && healY == true && healZ == true) {
             SwitchMagicStatus(MagicStatus.Healded);
         }
-        if ((curseXExist || curseYExist || curseZExist) && curseX == true && curseY == true && curseZ == true) {
+        if ((curseXExist == true || curseYExist == true || curseZExist == true) && curseX == true && curseY == true && curseZ == true) {
             SwitchMagicStatus(MagicStatus.Cursed);
         }
     }
