@@ -203,7 +203,7 @@ public class CheckManager : MonoBehaviour
         
         diseaseButton.color = diseaseColor[ConfigFileManager.instance.GetDiseaseInfo(diseaseId).patientStats - 2];
         diseaseButton.transform.SetParent(listHolder);
-        diseaseButton.GetComponent<RectTransform>().anchoredPosition = Vector2.down * (float)index * 15f;
+        diseaseButton.GetComponent<RectTransform>().anchoredPosition = Vector2.down * index * 15f;
     }
 
     public void OnPhaseQuit()       //This is for moving to Magic scene

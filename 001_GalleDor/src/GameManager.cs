@@ -67,15 +67,15 @@ public class GameManager : MonoBehaviour
         switch (targetScene)
         {
             case GameScene.Daytime:
-                DaytimeManager objDay = (DaytimeManager)Instantiate(daytimePrefab);
+                DaytimeManager objDay = Instantiate(daytimePrefab);
 
                 objDay.Init();
                 break;
             case GameScene.Night:
-                NightManager objNight = (NightManager)Instantiate(nightPrefab);
+                Instantiate(nightPrefab);
                 break;
             case GameScene.GameOver:
-                GameObject objOv = (GameObject)Instantiate(gameOverPrefab);
+                Instantiate(gameOverPrefab);
                 break;
             default:
                 break;

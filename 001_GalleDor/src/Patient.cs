@@ -89,13 +89,13 @@ public class Patient : MonoBehaviour
                 break;
 
             case DialogType.Heal:
-                dialogContent.text = ConfigFileManager.instance.GetDialogueInfo(dialogueFinishId_Heal).dialogue; ;
+                dialogContent.text = ConfigFileManager.instance.GetDialogueInfo(dialogueFinishId_Heal).dialogue;
                 break;
             case DialogType.Curse:
-                dialogContent.text = ConfigFileManager.instance.GetDialogueInfo(dialogueFinishId_Curse).dialogue; ;
+                dialogContent.text = ConfigFileManager.instance.GetDialogueInfo(dialogueFinishId_Curse).dialogue;
                 break;
             case DialogType.Fail:
-                dialogContent.text = ConfigFileManager.instance.GetDialogueInfo(dialogueFinishId_Fail).dialogue; ;
+                dialogContent.text = ConfigFileManager.instance.GetDialogueInfo(dialogueFinishId_Fail).dialogue;
                 break;
 
         }

@@ -92,7 +92,7 @@ public class ExcelConfigFileProcessor : MonoBehaviour
                 break;
         }
 
-        bool bNewAssetNeeded = (configAsset == null) ? true : false;
+        bool bNewAssetNeeded = configAsset == null;
 
         switch (asset2Process)
         {
@@ -103,7 +103,7 @@ public class ExcelConfigFileProcessor : MonoBehaviour
                 }
                 else
                 {
-                    configAsset = (ConfigData_Patient_Dummy)ScriptableObject.CreateInstance("ConfigData_Patient_Dummy");
+                    configAsset = ScriptableObject.CreateInstance("ConfigData_Patient_Dummy");
                 }
                 break;
             case ConfigAsset.PatientUnlockConfig:
@@ -113,7 +113,7 @@ public class ExcelConfigFileProcessor : MonoBehaviour
                 }
                 else
                 {
-                    configAsset = (ConfigData_PatientUnlock_Dummy)ScriptableObject.CreateInstance("ConfigData_PatientUnlock_Dummy");
+                    configAsset = ScriptableObject.CreateInstance("ConfigData_PatientUnlock_Dummy");
                 }
                 break;
             case ConfigAsset.DiseaseConfig:
@@ -123,7 +123,7 @@ public class ExcelConfigFileProcessor : MonoBehaviour
                 }
                 else
                 {
-                    configAsset = (ConfigData_Disease_Dummy)ScriptableObject.CreateInstance("ConfigData_Disease_Dummy");
+                    configAsset = ScriptableObject.CreateInstance("ConfigData_Disease_Dummy");
                 }
                 break;
             case ConfigAsset.DiseaseCheckConfig:
@@ -133,7 +133,7 @@ public class ExcelConfigFileProcessor : MonoBehaviour
                 }
                 else
                 {
-                    configAsset = (ConfigData_DiseaseCheck_Dummy)ScriptableObject.CreateInstance("ConfigData_DiseaseCheck_Dummy");
+                    configAsset = ScriptableObject.CreateInstance("ConfigData_DiseaseCheck_Dummy");
                 }
                 break;
             case ConfigAsset.MagicConfig:
@@ -143,7 +143,7 @@ public class ExcelConfigFileProcessor : MonoBehaviour
                 }
                 else
                 {
-                    configAsset = (ConfigData_Magic_Dummy)ScriptableObject.CreateInstance("ConfigData_Magic_Dummy");
+                    configAsset = ScriptableObject.CreateInstance("ConfigData_Magic_Dummy");
                 }
                 break;
             case ConfigAsset.DialogueConfig:
@@ -153,7 +153,7 @@ public class ExcelConfigFileProcessor : MonoBehaviour
                 }
                 else
                 {
-                    configAsset = (ConfigData_Dialogue_Dummy)ScriptableObject.CreateInstance("ConfigData_Dialogue_Dummy");
+                    configAsset = ScriptableObject.CreateInstance("ConfigData_Dialogue_Dummy");
                 }
                 break;
             case ConfigAsset.LevelupConfig:
@@ -163,7 +163,7 @@ public class ExcelConfigFileProcessor : MonoBehaviour
                 }
                 else
                 {
-                    configAsset = (ConfigData_Levelup_Dummy)ScriptableObject.CreateInstance("ConfigData_Levelup_Dummy");
+                    configAsset = ScriptableObject.CreateInstance("ConfigData_Levelup_Dummy");
                 }
                 break;
         }
@@ -270,10 +270,10 @@ public class ExcelConfigFileProcessor : MonoBehaviour
                             {
                                 DiseaseCheckInfo info = new DiseaseCheckInfo();
                                 info.diseaseID = excelReader.GetInt16(0);
-                                info.Tool1 = excelReader.GetInt16(1) == 1 ? true : false;
-                                info.Tool2 = excelReader.GetInt16(2) == 1 ? true : false;
-                                info.Tool3 = excelReader.GetInt16(3) == 1 ? true : false;
-                                info.Tool4 = excelReader.GetInt16(4) == 1 ? true : false;
+                                info.Tool1 = excelReader.GetInt16(1) == 1;
+                                info.Tool2 = excelReader.GetInt16(2) == 1;
+                                info.Tool3 = excelReader.GetInt16(3) == 1;
+                                info.Tool4 = excelReader.GetInt16(4) == 1;
 
                                 (configAsset as ConfigData_DiseaseCheck_Dummy).diseaseCheckConfigs.Add(info);
                             }
