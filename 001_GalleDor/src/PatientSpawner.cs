@@ -174,16 +174,16 @@ public class PatientSpawner : MonoBehaviour
             //init the Disease for its info
             if (finalDiseaseID == 0)
             {
-                List<int> candidatePatient = new List<int>();
+                List<int> candidateDiseaseIdList = new List<int>();
                 for (int i = 0; i < diseaseConfig.diseaseConfigs.Count; i++)
                 {
                     if (diseaseConfig.diseaseConfigs[i].patientStats == finalStat)
                     {
-                        candidatePatient.Add(diseaseConfig.diseaseConfigs[i].diseaseID);
+                        candidateDiseaseIdList.Add(diseaseConfig.diseaseConfigs[i].diseaseID);
                     }
                 }
-                int randomIdx = UnityEngine.Random.Range(0, candidatePatient.Count);
-                finalDiseaseID = candidatePatient[randomIdx];
+                int randomIdx = UnityEngine.Random.Range(0, candidateDiseaseIdList.Count);
+                finalDiseaseID = candidateDiseaseIdList[randomIdx];
             }
 
          

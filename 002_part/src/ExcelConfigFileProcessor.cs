@@ -25,37 +25,37 @@ public class ExcelConfigFileProcessor : MonoBehaviour
     private static void SetupConfigAsset(ConfigAsset asset2Process)
     {
         string configFileName = Application.dataPath + CONFIG_SOURCE_FOLDER;
-        string configAsseAsset = CONFIG_ASSETS_FOLDER;
+        string configAssetPath = CONFIG_ASSETS_FOLDER;
 
         switch (asset2Process)
         {
             case ConfigAsset.PatientConfig:
                 configFileName += "Patient.xlsx";
-                configAsseAsset += "PatientConfig.asset";
+                configAssetPath += "PatientConfig.asset";
                 break;
             case ConfigAsset.PatientUnlockConfig:
                 configFileName += "PatientUnlock.xlsx";
-                configAsseAsset += "PatientUnlockConfig.asset";
+                configAssetPath += "PatientUnlockConfig.asset";
                 break;
             case ConfigAsset.DiseaseConfig:
                 configFileName += "Disease.xlsx";
-                configAsseAsset += "DiseaseConfig.asset";
+                configAssetPath += "DiseaseConfig.asset";
                 break;
             case ConfigAsset.DiseaseCheckConfig:
                 configFileName += "DiseaseCheck.xlsx";
-                configAsseAsset += "DiseaseCheckConfig.asset";
+                configAssetPath += "DiseaseCheckConfig.asset";
                 break;
             case ConfigAsset.MagicConfig:
                 configFileName += "Magic.xlsx";
-                configAsseAsset += "MagicConfig.asset";
+                configAssetPath += "MagicConfig.asset";
                 break;
             case ConfigAsset.DialogueConfig:
                 configFileName += "Dialogue.xlsx";
-                configAsseAsset += "DialogueConfig.asset";
+                configAssetPath += "DialogueConfig.asset";
                 break;
             case ConfigAsset.LevelupConfig:
                 configFileName += "Levelup.xlsx";
-                configAsseAsset += "LevelupConfig.asset";
+                configAssetPath += "LevelupConfig.asset";
                 break;
         }
 
@@ -70,25 +70,25 @@ public class ExcelConfigFileProcessor : MonoBehaviour
         switch (asset2Process)
         {
             case ConfigAsset.PatientConfig:
-                configAsset = AssetDatabase.LoadAssetAtPath<ConfigData_Patient_Dummy>(configAsseAsset);
+                configAsset = AssetDatabase.LoadAssetAtPath<ConfigData_Patient_Dummy>(configAssetPath);
                 break;
             case ConfigAsset.PatientUnlockConfig:
-                configAsset = AssetDatabase.LoadAssetAtPath<ConfigData_PatientUnlock_Dummy>(configAsseAsset);
+                configAsset = AssetDatabase.LoadAssetAtPath<ConfigData_PatientUnlock_Dummy>(configAssetPath);
                 break;
             case ConfigAsset.DiseaseConfig:
-                configAsset = AssetDatabase.LoadAssetAtPath<ConfigData_Disease_Dummy>(configAsseAsset);
+                configAsset = AssetDatabase.LoadAssetAtPath<ConfigData_Disease_Dummy>(configAssetPath);
                 break;
             case ConfigAsset.DiseaseCheckConfig:
-                configAsset = AssetDatabase.LoadAssetAtPath<ConfigData_DiseaseCheck_Dummy>(configAsseAsset);
+                configAsset = AssetDatabase.LoadAssetAtPath<ConfigData_DiseaseCheck_Dummy>(configAssetPath);
                 break;
             case ConfigAsset.MagicConfig:
-                configAsset = AssetDatabase.LoadAssetAtPath<ConfigData_Magic_Dummy>(configAsseAsset);
+                configAsset = AssetDatabase.LoadAssetAtPath<ConfigData_Magic_Dummy>(configAssetPath);
                 break;
             case ConfigAsset.DialogueConfig:
-                configAsset = AssetDatabase.LoadAssetAtPath<ConfigData_Dialogue_Dummy>(configAsseAsset);
+                configAsset = AssetDatabase.LoadAssetAtPath<ConfigData_Dialogue_Dummy>(configAssetPath);
                 break;
             case ConfigAsset.LevelupConfig:
-                configAsset = AssetDatabase.LoadAssetAtPath<ConfigData_Levelup_Dummy>(configAsseAsset);
+                configAsset = AssetDatabase.LoadAssetAtPath<ConfigData_Levelup_Dummy>(configAssetPath);
                 break;
         }
 
@@ -314,14 +314,14 @@ public class ExcelConfigFileProcessor : MonoBehaviour
             }
             Debug.Log("Process done successfully!");
 
-            Debug.Log("Config asset " + configAsseAsset + " created with " + (line - 1) + " records!");
+            Debug.Log("Config asset " + configAssetPath + " created with " + (line - 1) + " records!");
         } while (excelReader.NextResult());
 
 
         stream.Close();
 
         if (bNewAssetNeeded)
-            AssetDatabase.CreateAsset(configAsset, configAsseAsset);
+            AssetDatabase.CreateAsset(configAsset, configAssetPath);
         EditorUtility.SetDirty(configAsset);
 
         AssetDatabase.SaveAssets();
